@@ -27,8 +27,8 @@ namespace UpdateSearch
                         fileName = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + @"\Update.exe";
 
                     // Start download
-                    WebClient web = new WebClient();
-                    web.DownloadFile(Url, fileName);
+                    using (WebClient web = new WebClient())
+                        web.DownloadFile(Url, fileName);
                     if (System.IO.File.Exists(fileName))
                     {
                         if (type == true)
@@ -57,6 +57,7 @@ namespace UpdateSearch
                             {
                                 // Response is in wrong format, so it is not a version info
                                 v = "Invalid response!";
+                                updateEnabled = false;
                             }
                         }
                         else if (type == false)
