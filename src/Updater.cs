@@ -36,11 +36,11 @@ namespace UpdateSearch
                             // Check for right format of version info
                             try
                             {
-                                double d = double.Parse(System.IO.File.ReadAllText(fileName));
-                                double accurate = double.Parse(myversion);
+                                double newestVersion = double.Parse(System.IO.File.ReadAllText(fileName));
+                                double currentVersion = double.Parse(myversion);
 
                                 // It has right format, now check for new version
-                                if (System.IO.File.ReadAllText(fileName) == myversion | d == accurate)
+                                if (System.IO.File.ReadAllText(fileName) == myversion | newestVersion == currentVersion)
                                 {
                                     // Already updated
                                     v = System.IO.File.ReadAllText(fileName);
